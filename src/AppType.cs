@@ -1,0 +1,8 @@
+/// <summary>
+/// Build target flavours.
+/// </summary>
+public enum AppType
+{
+    GooglePlay_iOsFree,
+    Amazon_iOsFull
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// Text style categories applied to UI text.
+/// </summary>
+public enum TextStyleType
+{
+	TitleBig,
+	TitleContent,
+	Text,
+	Button,
+	BigContent,
+	BigButton
+}
