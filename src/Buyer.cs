@@ -34,7 +34,7 @@ public class Buyer : MonoBehaviour
                 spawnObject.transform.SetParent(spawnPoint);
             }
 
-            GBNFlurry.Instance.pSetEventKeyVal("Buy Item", "ingredient");
+            LANRIDORFlurry.Instance.pSetEventKeyVal("Buy Item", "ingredient");
             if (AudioManager.Instance)
             {
                 AudioManager.Instance.ApplySound();
@@ -46,7 +46,7 @@ public class Buyer : MonoBehaviour
             GameManager.Instance.Money -= price;
             ingra.ChangeFillAmount(2);
 
-            GBNFlurry.Instance.pSetEventKeyVal("Buy Item", "ingredient");
+            LANRIDORFlurry.Instance.pSetEventKeyVal("Buy Item", "ingredient");
             if (AudioManager.Instance)
             {
                 AudioManager.Instance.ApplySound();

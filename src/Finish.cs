@@ -51,9 +51,8 @@ public class Finish : MonoBehaviour, ICuttable, ISelectable
             // gives 2.
             missCount = (Mathf.Abs(cakes.Length - lvl.Length) * 2);
             debugStr += "Cakes: Need [ " + lvl.Length + " ] - Done: [ " + cakes.Length + " ]\n";
-            // Layers beyond the ordered count would index past lvl, so cakes.Length must not
-            // exceed lvl.Length here.
-            for (int i = 0; i < cakes.Length; i++)
+            // Only the ordered layers are graded: extra ones have already cost two mistakes each.
+            for (int i = 0; i < cakes.Length && i < lvl.Length; i++)
             {
                 ShortCake cake = cakes[i];
                 missCount += (cake.isBaked ? 0 : 1);

@@ -223,7 +223,7 @@ public class GameManager : MonoBehaviour
         Pauser(false);
         Money = 20;
 
-        GBNCheatGUI.OnAddMoney += amount => Money += amount;
+        LANRIDORCheatGUI.OnAddMoney += amount => Money += amount;
 
         HappyClient = 0;
     }
@@ -362,7 +362,7 @@ public class GameManager : MonoBehaviour
         {
             LosePnl.transform.Find("Background/TextReason").GetComponent<Text>().text = "Too many angry clients";
         }
-        GBNFlurry.Instance.pSetEventStr("Lose Game");
+        LANRIDORFlurry.Instance.pSetEventStr("Lose Game");
     }
 
     private IEnumerator OrderTimer()

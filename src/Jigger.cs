@@ -9,7 +9,7 @@ public class Jigger : HandableItem, IUsable
 
         // A pan takes the jigger only on the work table, when not cooking, not full and holding at
         // least one Dough.
-        if (pan != null && pan.IsOnWorkTable && pan.IsCooking() == default(ShortCake.CakeState) && !pan.IsFull())
+        if (pan != null && pan.IsOnWorkTable && pan.IsCooking() == null && !pan.IsFull())
         {
             Item[] gg = pan.GetContainedItems();
             foreach (Item i in gg)
