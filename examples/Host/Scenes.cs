@@ -189,7 +189,7 @@ public static class Scenes
         Label("PanTimer", panCanvas.transform);
         Add<Image>(Ui("PanIcon", panCanvas.transform));
         Pan panTray = Add<Pan>(pan, "typeName", "Pan", "canvas", panCanvas, "capacity", 2, "typeNames", new[] { "Dough" },
-            "offset", new Vector3(0, 0.4f, 0), "recipes", Enumerable.Range(0, 3).Select(i => MakeRecipe(i)).ToArray());
+            "offset", new Vector3(0, 0.4f, 0), "recipes", Enumerable.Range(0, 3).Select(i => MakeRecipe(new[] { "Dough", Fillings[i] }, CakeTypes[i], 10f)).ToArray());
         panTray.CurrentContainer = work;
 
         GameObject shelf = Obj("Shelf", null, 8, 0, -2);
@@ -235,13 +235,17 @@ public static class Scenes
         Add<Finish>(bell, "clientTray", serving, "glowRightObjects", new[] { Inactive(Obj("BellGlow", bell.transform)) });
     }
 
-    private static Recipe MakeRecipe(int i)
+    /// <summary>
+    /// A recipe as the pan's inspector would hold it: five seconds to cook, the burned cake as its
+    /// failure.
+    /// </summary>
+    public static Recipe MakeRecipe(string[] ingredients, string result, float burnTime)
     {
         var recipe = new Recipe();
         object[] fields =
         {
-            "ingredients", new[] { "Dough", Fillings[i] }, "cookTime", 5f, "burnTime", 10f,
-            "resultPrefabName", CakeTypes[i], "resultType", CakeTypes[i], "failedPrefabName", "BurnedCake", "failedType", "BurnedCake"
+            "ingredients", ingredients, "cookTime", 5f, "burnTime", burnTime,
+            "resultPrefabName", result, "resultType", result, "failedPrefabName", "BurnedCake", "failedType", "BurnedCake"
         };
         for (int f = 0; f < fields.Length; f += 2) Engine.SetField(recipe, (string)fields[f], fields[f + 1]);
         return recipe;

@@ -9,14 +9,6 @@ using Xunit;
 /// </summary>
 public class RuleTests : HostTest
 {
-    private static Recipe MakeRecipe(string[] ingredients, float burnTime)
-    {
-        var recipe = new Recipe();
-        object[] fields = { "ingredients", ingredients, "cookTime", 2f, "burnTime", burnTime, "resultPrefabName", "NutsCake", "resultType", "NutsCake" };
-        for (int i = 0; i < fields.Length; i += 2) Engine.SetField(recipe, (string)fields[i], fields[i + 1]);
-        return recipe;
-    }
-
     [Theory]
     [InlineData("no tray", 10, 0, -2)]
     [InlineData("missing layer", 3, 25, 0)]
@@ -74,7 +66,7 @@ public class RuleTests : HostTest
     [Fact]
     public void RecipeMatchesTheSameNamesAsManyTimesEachInAnyOrder()
     {
-        Recipe recipe = MakeRecipe(new[] { "Dough", "Dough", "Nuts" }, 0);
+        Recipe recipe = Scenes.MakeRecipe(new[] { "Dough", "Dough", "Nuts" }, "NutsCake", 0);
         Assert.True(recipe.IsMatch(new List<string> { "Nuts", "Dough", "Dough" }));
         Assert.False(recipe.IsMatch(new List<string> { "Nuts", "Nuts", "Dough" }));
         Assert.False(recipe.IsMatch(new List<string> { "Nuts", "Dough" }));
@@ -135,13 +127,13 @@ public class RuleTests : HostTest
     {
         ToGame();
         Pan pan = Get<Pan>("Pan");
-        Engine.SetField(pan, "recipes", new[] { MakeRecipe(new[] { "Dough", "NutsFilling" }, 0) });
+        Engine.SetField(pan, "recipes", new[] { Scenes.MakeRecipe(new[] { "Dough", "NutsFilling" }, "NutsCake", 0) });
         Run("press DoughBuyer BuyIngras");
         Hand("Dough(Clone)");
         Hand("Pan");
         Hand("NutsJigger");
         Hand("Pan");
-        Run("wait 2");
+        Run("wait 5");
         Assert.Null(pan.IsCooking());
         Assert.False(Find("PanCanvas").activeSelf);
         Run("wait 20");
