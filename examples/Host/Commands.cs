@@ -29,7 +29,7 @@ public static class Commands
         }
         catch (Exception e)
         {
-            Engine.LogException(e is TargetInvocationException ? e.InnerException : e);
+            Engine.LogException(e);
         }
     }
 
