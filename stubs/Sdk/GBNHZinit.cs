@@ -1,40 +1,42 @@
 // Stand-in for the ad SDK's start-up, which cannot be had here (there is no ad network): its load
-// happens at its first use and reads sdk.cfg; ok is whether it could.
+// happens at its first use and reads sdk.cfg; ok is whether it could. Each listener is answered on
+// a later frame, as an answer from the SDK would come.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using GBNAPI;
+using UnityEngine;
 
 public static class GBNHZinit
 {
     private static bool? loaded;
     private static readonly List<Action<bool>> listeners = new List<Action<bool>>();
 
+    private class Answer : MonoBehaviour { }
+
     private static bool Load()
     {
-        if (loaded == null)
-        {
-            loaded = SDKInfo.Load();
-            foreach (Action<bool> listener in listeners.ToArray()) listener(loaded.Value);
-            listeners.Clear();
-        }
+        if (loaded == null) loaded = SDKInfo.Load();
         return loaded.Value;
     }
 
     /// <summary>
-    /// Called when the load ends; a listener added after that is called at once with the same ok.
+    /// Called on the next frame with whether the load succeeded, also when it has already ended;
+    /// a listener removed before then is not called.
     /// </summary>
     public static void AddOnLoadListener(Action<bool> listener)
     {
-        if (loaded == null)
-        {
-            listeners.Add(listener);
-            Load();
-        }
-        else
-        {
-            listener(loaded.Value);
-        }
+        listeners.Add(listener);
+        var answer = new GameObject("GBNHZinit").AddComponent<Answer>();
+        answer.StartCoroutine(Call(answer, listener, Load()));
+    }
+
+    private static IEnumerator Call(Answer answer, Action<bool> listener, bool ok)
+    {
+        yield return null;
+        UnityEngine.Object.Destroy(answer.gameObject);
+        if (listeners.Remove(listener)) listener(ok);
     }
 
     public static void RemoveOnLoadListener(Action<bool> listener)

@@ -14,6 +14,8 @@ public class JobTests : HostTest
     [Fact]
     public void MenuStartHidesLoadingWhenTheAdSdkLoadsKeepsOneLocationAndPlaysMenuMusic()
     {
+        Assert.True(Find("LoadingPanel").activeSelf);
+        Run("wait 0.1");
         Assert.False(Find("LoadingPanel").activeSelf);
         Assert.Contains("(playing MenuTheme", Run("show AudioManager"));
         Run("press SceneSwaper NextScene", "press GameManager Menu", "wait 0.1");
@@ -107,7 +109,7 @@ public class JobTests : HostTest
         Assert.False(Find("AdsLoadingPanel").activeSelf);
         string text = Get<Text>("CharText").text;
         Assert.StartsWith("Загрузка данных..\n<color=red>Облако недоступно</color>\nЗагружены данные из <b>файла</b>\n", text);
-        Assert.Contains("1 - Client (25) <color=red>75.5</color>", text);
+        Assert.Contains("1 - Client (25) <color=red>75.5</color>\nЗагружены данные по Crosspromo и Youtube\n", text);
         Run("press TestAds Reward");
         Assert.Equal("Reward\n", Get<Text>("CharText").text);
     }
