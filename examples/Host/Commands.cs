@@ -20,7 +20,7 @@ public static class Commands
         {
             switch (words[0])
             {
-                case "tap": Tap(Named(words[1])); break;
+                case "tap": Tap(words[1]); break;
                 case "press": Press(Named(words[1]), words[2], string.Join(" ", words.Skip(3))); break;
                 case "wait": Wait(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
                 case "show": Show(words.Length > 1 ? Named(words[1]).transform : null); break;
@@ -41,13 +41,22 @@ public static class Commands
     }
 
     /// <summary>
-    /// Taps the object's box at its centre, or else at another point of it where it is the first
-    /// thing hit, then runs one frame.
+    /// Taps the newest of the active objects of the name that is the first thing hit at some point
+    /// of its box.
     /// </summary>
-    private static void Tap(GameObject go)
+    private static void Tap(string name)
     {
-        Collider box = go.GetComponent<Collider>();
-        if (box == null || !go.activeInHierarchy) throw new ArgumentException(go.name + " is not an active object that can be tapped");
+        Collider[] boxes = UnityEngine.Object.FindObjectsOfType<Collider>().Where(c => c.gameObject.name == name).Reverse().ToArray();
+        if (boxes.Length == 0) throw new ArgumentException(name + " is not an active object that can be tapped");
+        if (!boxes.Any(Tap)) throw new ArgumentException(name + " is covered: no point of it is hit first");
+    }
+
+    /// <summary>
+    /// Taps the box at its centre, or else at another point of it where it is the first thing hit,
+    /// then runs one frame; false when no point of it is.
+    /// </summary>
+    private static bool Tap(Collider box)
+    {
         Camera camera = Camera.main;
         for (int step = 0; step <= 4; step++)
         {
@@ -55,19 +64,19 @@ public static class Commands
             {
                 for (int sz = -step; sz <= step; sz++)
                 {
-                    Vector3 point = go.transform.position + new Vector3(box.size.x * sx / 9f, 0, box.size.z * sz / 9f);
+                    Vector3 point = box.transform.position + new Vector3(box.size.x * sx / 9f, 0, box.size.z * sz / 9f);
                     Vector3 screen = camera.WorldToScreenPoint(point);
                     RaycastHit hit;
                     if (Physics.Raycast(camera.ScreenPointToRay(screen), out hit) && hit.collider == box)
                     {
                         Engine.Tap(screen);
                         Engine.Frame(FrameTime);
-                        return;
+                        return true;
                     }
                 }
             }
         }
-        throw new ArgumentException(go.name + " is covered: no point of it is hit first");
+        return false;
     }
 
     /// <summary>

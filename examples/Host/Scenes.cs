@@ -11,7 +11,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class Scenes
 {
-    private static GameObject dough, chocolateBar, chocolatePiece, nuts, apple, burned, ketchup, slice, floatingText, orderItem, location;
+    private static GameObject dough, chocolateBar, chocolatePiece, nuts, apple, burned, ketchup, ketchup2, slice, floatingText, orderItem, location;
     private static readonly string[] CakeTypes = { "NutsCake", "BerryCake", "RaisinsCake" };
     private static readonly string[] Fillings = { "NutsFilling", "BerryFilling", "RaisinsFilling" };
 
@@ -50,6 +50,8 @@ public static class Scenes
 
         ketchup = Prefab("Ketchup", 0.3f, 0.3f, 0.3f);
         Add<IngraCtrl>(ketchup, "IngraType", GameManager.ObjectType.sauce1);
+        ketchup2 = Prefab("Ketchup2", 0.3f, 0.3f, 0.3f);
+        Add<IngraCtrl>(ketchup2, "IngraType", GameManager.ObjectType.sauce2);
         slice = Prefab("Slice", 0.3f, 0.2f, 0.3f);
 
         floatingText = Engine.Asset(new GameObject("FloatingText", typeof(RectTransform)));
@@ -256,7 +258,7 @@ public static class Scenes
         GameObject hotDog = Obj("HotDog", null, 14, 0, 0);
         GameObject[] Slots(string name, int n) => Enumerable.Range(1, n).Select(i => Obj(name + i, hotDog.transform, 0, 0, i)).ToArray();
         Add<HotDog>(hotDog, "ketchup", Slots("KetchupSlot", 2), "sausage", Slots("SausageSlot", 2), "onion", Slots("OnionSlot", 1),
-            "ketchupGO", new[] { ketchup }, "long_loaf", Inactive(Obj("LongLoaf", hotDog.transform)));
+            "ketchupGO", new[] { ketchup, ketchup2 }, "long_loaf", Inactive(Obj("LongLoaf", hotDog.transform)));
         foreach (string loose in new[] { "Wiener1", "Wiener2", "OnionRing" }) Obj(loose, null, 14, 0, -4);
 
         foreach (string name in new[] { "Sausage", "Donut" })

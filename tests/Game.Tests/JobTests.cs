@@ -195,6 +195,9 @@ public class JobTests : HostTest
         Assert.True(Find("HandButton").activeSelf);
         Run("press Player HandAction");
         Assert.Equal("Pan", Find("Dough(Clone)").transform.parent.name);
+        Run("press DoughBuyer BuyIngras");
+        Hand("Dough(Clone)");
+        Assert.Equal(0, Find("DoughSpot").transform.childCount);
     }
 
     [Fact]
@@ -312,8 +315,8 @@ public class JobTests : HostTest
         Run("press HotDog SetSausagePlace Wiener1");
         Assert.Equal("SausageSlot1", Find("Wiener1").transform.parent.name);
         Assert.True(hotDog.CanAddKetchup());
-        Run("press HotDog SetKetchupPlace sauce1");
-        Assert.Equal(1, Find("KetchupSlot1").transform.childCount);
+        Run("press HotDog SetKetchupPlace sauce2");
+        Assert.Equal(GameManager.ObjectType.sauce2, Find("KetchupSlot1").GetComponentInChildren<IngraCtrl>().IngraType);
         Assert.False(hotDog.CanAddKetchup());
         Run("press HotDog SetSausagePlace Wiener2", "press HotDog SetOnionPlace OnionRing", "press HotDog SetLongLoaf");
         Assert.True(hotDog.CanAddKetchup());
