@@ -2,18 +2,14 @@
 // happens at its first use and reads sdk.cfg; ok is whether it could. Each listener is answered on
 // a later frame, as an answer from the SDK would come.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using GBNAPI;
-using UnityEngine;
 
 public static class GBNHZinit
 {
     private static bool? loaded;
     private static readonly List<Action<bool>> listeners = new List<Action<bool>>();
-
-    private class Answer : MonoBehaviour { }
 
     private static bool Load()
     {
@@ -28,15 +24,11 @@ public static class GBNHZinit
     public static void AddOnLoadListener(Action<bool> listener)
     {
         listeners.Add(listener);
-        var answer = new GameObject("GBNHZinit").AddComponent<Answer>();
-        answer.StartCoroutine(Call(answer, listener, Load()));
-    }
-
-    private static IEnumerator Call(Answer answer, Action<bool> listener, bool ok)
-    {
-        yield return null;
-        UnityEngine.Object.Destroy(answer.gameObject);
-        if (listeners.Remove(listener)) listener(ok);
+        bool ok = Load();
+        NextFrame.Call("GBNHZinit", () =>
+        {
+            if (listeners.Remove(listener)) listener(ok);
+        });
     }
 
     public static void RemoveOnLoadListener(Action<bool> listener)

@@ -2,41 +2,32 @@
 // a book is read from its local fallback file <bookId>.json beside the binaries, on the next frame,
 // as an answer from the service would come later.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
-using UnityEngine;
 
 public static class LANRIDORCloud
 {
     private static readonly Dictionary<string, JsonElement> books = new Dictionary<string, JsonElement>();
-
-    private class Fetch : MonoBehaviour { }
 
     /// <summary>
     /// Loads the book's local file and calls back with false: the data did not come from the cloud.
     /// </summary>
     public static void FetchBook(string bookId, Action<string, bool> callback)
     {
-        var fetch = new GameObject("LANRIDORCloud").AddComponent<Fetch>();
-        fetch.StartCoroutine(Load(fetch, bookId, callback));
-    }
-
-    private static IEnumerator Load(Fetch fetch, string bookId, Action<string, bool> callback)
-    {
-        yield return null;
-        string path = Path.Combine(AppContext.BaseDirectory, bookId + ".json");
-        books.Remove(bookId);
-        if (File.Exists(path))
+        NextFrame.Call("LANRIDORCloud", () =>
         {
-            using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(path)))
+            string path = Path.Combine(AppContext.BaseDirectory, bookId + ".json");
+            books.Remove(bookId);
+            if (File.Exists(path))
             {
-                books[bookId] = doc.RootElement.Clone();
+                using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(path)))
+                {
+                    books[bookId] = doc.RootElement.Clone();
+                }
             }
-        }
-        UnityEngine.Object.Destroy(fetch.gameObject);
-        callback(bookId, false);
+            callback(bookId, false);
+        });
     }
 
     /// <summary>
