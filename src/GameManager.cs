@@ -216,6 +216,16 @@ public class GameManager : MonoBehaviour
         LoadPP();
     }
 
+    private void OnDestroy()
+    {
+        LANRIDORCheatGUI.OnAddMoney -= CheatAddMoney;
+    }
+
+    private void CheatAddMoney(int amount)
+    {
+        Money += amount;
+    }
+
     private void LoadPP()
     {
         // Time.timeScale persists across scene loads, so a restart after a pause must set it back
@@ -223,7 +233,7 @@ public class GameManager : MonoBehaviour
         Pauser(false);
         Money = 20;
 
-        LANRIDORCheatGUI.OnAddMoney += amount => Money += amount;
+        LANRIDORCheatGUI.OnAddMoney += CheatAddMoney;
 
         HappyClient = 0;
     }

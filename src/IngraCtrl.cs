@@ -158,7 +158,7 @@ public class IngraCtrl : MonoBehaviour {
                     {
                        // Renderers whose material is named "texture glow" keep their material when
                        // burnt.
-                       if(meshRenderer.material.name != "texture glow")
+                       if(meshRenderer.sharedMaterial.name != "texture glow")
                         {
                          meshRenderer.sharedMaterial = donutConditions[0];
                         }

@@ -22,7 +22,6 @@ public class MenuManager : MonoBehaviour {
         // The panel stays up until GBNHZinit reports loading, with success or failure.
         loadingPanel.SetActive(true);
         GBNHZinit.AddOnLoadListener(OnLoad);
-        // This subscription is never removed in OnDestroy, unlike the load listener.
         LANRIDORCheatGUI.OnClearPrefs += CheatClearPrefs;
 		AudioManager.Instance.PlayMusic (0);
 	}
@@ -40,6 +39,7 @@ public class MenuManager : MonoBehaviour {
     private void OnDestroy()
     {
         GBNHZinit.RemoveOnLoadListener(OnLoad);
+        LANRIDORCheatGUI.OnClearPrefs -= CheatClearPrefs;
     }
 
     private void OnLoad(bool ok)

@@ -122,8 +122,8 @@ public class Pan : HandableTray, ICooker
         Image image = canvas.GetComponentInChildren<Image>();
 
         // Timer runs past zero into negative values for the burn phase. With CookTime 5 and
-        // BurnTime 3, the cooked item appears after 5 s, and the burned one appears after 3 more s
-        // while red 0, -1, -2 is shown.
+        // BurnTime 3, the cooked item appears after 5 s; left in the pan, it burns after 3 more s
+        // while red 0, -1, -2 is shown, and taken out, the cook ends.
         float timer = cookingRecipe.CookTime;
 
         while (timer > 0)
@@ -159,13 +159,21 @@ public class Pan : HandableTray, ICooker
             yield break;
         }
 
+        Color textColor = text.color;
         text.color = Color.red;
-        while (timer > -cookingRecipe.BurnTime)
+        while (timer > -cookingRecipe.BurnTime && newItem.CurrentContainer == (IContainer)this)
         {
             text.text = timer.ToString("0");
 
             yield return new WaitForSeconds(1);
             timer--;
+        }
+        text.color = textColor;
+
+        if (newItem.CurrentContainer != (IContainer)this)
+        {
+            EndCook();
+            yield break;
         }
 
         ingredients.Clear();

@@ -266,6 +266,7 @@ public static class Scenes
             GameObject ingra = Obj(name, null, 14, 0, name == "Sausage" ? -8 : -10);
             Box(ingra, 1, 0.5f, 1);
             Add<MeshRenderer>(ingra, "sharedMaterial", new Material { name = "Raw" });
+            Add<MeshRenderer>(Obj(name + "Glow", ingra.transform), "sharedMaterial", new Material { name = "texture glow" });
             MeshFilter filter = Add<MeshFilter>(ingra);
             Label(name + "Timer", ingra.transform);
             GameObject[] Group(string group) => new[] { Inactive(Obj(name + group, ingra.transform)) };

@@ -86,12 +86,29 @@ namespace UnityEngine
         public Texture mainTexture;
     }
 
+    /// <summary>
+    /// As in Unity, reading material hands back the renderer's own copy of the shared one, made on
+    /// the first read and named "<name> (Instance)".
+    /// </summary>
     public class Renderer : Component
     {
         public bool enabled = true;
         public Material sharedMaterial;
+        private Material instance;
 
-        public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
+        public Material material
+        {
+            get
+            {
+                if (sharedMaterial != null && sharedMaterial != instance)
+                {
+                    instance = new Material { name = sharedMaterial.name + " (Instance)", mainTexture = sharedMaterial.mainTexture };
+                    sharedMaterial = instance;
+                }
+                return sharedMaterial;
+            }
+            set { sharedMaterial = value; }
+        }
     }
 
     public class MeshRenderer : Renderer { }

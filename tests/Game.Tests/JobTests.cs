@@ -217,6 +217,21 @@ public class JobTests : HostTest
         Assert.Equal("BurnedCake", Get<Pan>("Pan").GetContainedItems().Single().TypeName);
         Assert.False(Find("PanCanvas").activeSelf);
         Assert.Equal(4, GameManager.Instance.CurrentStage);
+
+        Hand("Shelf");
+        Hand("BurnedCake(Clone)");
+        Hand("Board");
+        Run("press DoughBuyer BuyIngras");
+        Hand("Dough(Clone)");
+        Hand("Pan");
+        Hand("BerryJigger");
+        Hand("Pan");
+        Hand("Shelf");
+        Run("wait 5");
+        Hand("BerryCake(Clone)");
+        Run("wait 10");
+        Assert.Empty(Get<Pan>("Pan").GetContainedItems());
+        Assert.Null(Get<Pan>("Pan").IsCooking());
     }
 
     [Fact]
@@ -335,6 +350,10 @@ public class JobTests : HostTest
         Run("press Sausage CutItOff", "wait 1");
         Assert.Equal(2, Find("SausageSlices").transform.childCount);
         Assert.Null(Find("Sausage"));
+
+        Run("press Donut StartCooking", "wait 20");
+        Assert.Equal("Burnt", Get<MeshRenderer>("Donut").sharedMaterial.name);
+        Assert.Equal("texture glow", Get<MeshRenderer>("DonutGlow").sharedMaterial.name);
 
         Run("press Donut ChangeTopping 2", "press Donut ChangeGrits 1", "press Donut ChangeFilling 1");
         Assert.True(Find("DonutMilkTopping").activeSelf && Find("DonutGrits1").activeSelf);
