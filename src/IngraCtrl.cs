@@ -17,7 +17,7 @@ public class IngraCtrl : MonoBehaviour {
 	public bool useToppingsInstead;
     public Material[] donutConditions;
 	[SerializeField]
-	private GameObject[] toppinGameManagerilk;
+	private GameObject[] toppingMilk;
 	[SerializeField]
 	private GameObject[] toppingJam;
 	[SerializeField]
@@ -206,8 +206,8 @@ public class IngraCtrl : MonoBehaviour {
 	/// Applies the same mesh to every filter in meshFilters; cond must index conditions.
 	/// </summary>
 	public void ChangeCondition(int cond) {
-		foreach (var todd in meshFilters) {
-			todd.mesh = conditions [cond];
+		foreach (var meshFilter in meshFilters) {
+			meshFilter.mesh = conditions [cond];
 		}
 	}
 
@@ -219,7 +219,7 @@ public class IngraCtrl : MonoBehaviour {
 		foreach (var item in toppingPozzy) {
 			item.SetActive (index == 1);
 		}
-		foreach (var item in toppinGameManagerilk) {
+		foreach (var item in toppingMilk) {
 			item.SetActive (index == 2);
 		}
 		foreach (var item in toppingJam) {

@@ -273,7 +273,7 @@ public static class Scenes
             Add<IngraCtrl>(ingra, "IngraType", name == "Sausage" ? GameManager.ObjectType.sausage : GameManager.ObjectType.donutS_raw,
                 "SpawnObj", new[] { slice, slice }, "conditions", Meshes("Cooked", 3), "meshFilters", new[] { filter },
                 "donutConditions", new[] { new Material { name = "Burnt" } }, "fillings", Meshes("Filling", 2),
-                "toppingPozzy", Group("Pozzy"), "toppinGameManagerilk", Group("MilkTopping"), "toppingJam", Group("Jam"),
+                "toppingPozzy", Group("Pozzy"), "toppingMilk", Group("MilkTopping"), "toppingJam", Group("Jam"),
                 "grits", new[] { Group("Grits1")[0], Group("Grits2")[0] }, "gritsCunjut", Group("Sesame"), "gritsCandy", Group("Candy"),
                 "gritsNuts", Group("NutGrits"), "isCuttable", true, "spawnPoint", Obj(name + "Slices", null, 16, 0, -8).transform);
         }
