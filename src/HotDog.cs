@@ -77,7 +77,7 @@ public class HotDog : MonoBehaviour {
             {
                 // Only the first empty ketchup slot is filled; when none is empty, nothing is
                 // created.
-                GameObject newObject = (GameObject)Instantiate(GetKetchup(ot) , go.transform.position , go.transform.rotation);
+                GameObject newObject = Instantiate(GetKetchup(ot) , go.transform.position , go.transform.rotation);
                 newObject.transform.SetParent(go.transform);
                 break;
             }

@@ -11,8 +11,7 @@ public class Jigger : HandableItem, IUsable
         // least one Dough.
         if (pan != null && pan.IsOnWorkTable && pan.IsCooking() == null && !pan.IsFull())
         {
-            Item[] gg = pan.GetContainedItems();
-            foreach (Item i in gg)
+            foreach (Item i in pan.GetContainedItems())
             {
                 if (i.TypeName == "Dough")
                 {

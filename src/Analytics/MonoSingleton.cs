@@ -18,7 +18,7 @@ namespace Analytics
                 // never reset here, so callers must handle null.
                 if (s_IsDestroyed)
                 {
-                    return (T)null;
+                    return null;
                 }
 
                 if (s_Instance == null)
