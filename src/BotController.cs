@@ -22,7 +22,7 @@ public class BotController : MonoBehaviour
     void Start()
     {
         NMA = GetComponent<NavMeshAgent>();
-        StartWeapomActivator();
+        SetRandomSkin();
         coroutine = CheckFinalDestination(0);
         StartCoroutine(coroutine);
     }
@@ -32,7 +32,7 @@ public class BotController : MonoBehaviour
         StopCoroutine(coroutine);
     }
 
-    void StartWeapomActivator()
+    void SetRandomSkin()
     {
         BaseMashMaterial.GetComponent<Renderer>().material.mainTexture = skinsTextures[UnityEngine.Random.Range(0, skinsTextures.Length)];
     }

@@ -402,9 +402,9 @@ public class GameManager : MonoBehaviour
     {
         knifeGui.SetActive(show);
     }
-    public void Pauser(bool t)
+    public void Pauser(bool pause)
     {
-        if (t)
+        if (pause)
         {
             // A scale of 0 stops scaled time, including physics, animations that use it and
             // WaitForSeconds.

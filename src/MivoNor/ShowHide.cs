@@ -11,14 +11,14 @@ namespace MivoNor
         public GameObject[] menu;
         public GameObject btn1, btn2;
 
-        bool b;
+        bool isAnyMenuActive;
 
         // Update is called once per frame
         void Update()
         {
             // Reset each frame so the buttons hide as soon as the last active menu closes; null
             // menu entries are skipped.
-            b = false;
+            isAnyMenuActive = false;
 
             foreach (GameObject m in menu)
             {
@@ -26,11 +26,11 @@ namespace MivoNor
                 {
                     if (m.activeSelf)
                     {
-                        b =  true;
+                        isAnyMenuActive =  true;
                     }
                 }
             }
-            if (b)
+            if (isAnyMenuActive)
             {
                 if (btn1 != null)
                 {
