@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The rules and branches the jobs rest on.
+/// The rules and branches the features rest on.
 /// </summary>
 public class RuleTests : HostTest
 {

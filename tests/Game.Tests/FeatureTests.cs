@@ -5,9 +5,9 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job of the design, each through the host's scenes and commands.
+/// One test a feature of the game, each through the host's scenes and commands.
 /// </summary>
-public class JobTests : HostTest
+public class FeatureTests : HostTest
 {
     private static int Scene() { return SceneManager.GetActiveScene().buildIndex; }
 
