@@ -244,12 +244,8 @@ public static class Scenes
     public static Recipe MakeRecipe(string[] ingredients, string result, float burnTime)
     {
         var recipe = new Recipe();
-        object[] fields =
-        {
-            "ingredients", ingredients, "cookTime", 5f, "burnTime", burnTime,
-            "resultPrefabName", result, "resultType", result, "failedPrefabName", "BurnedCake", "failedType", "BurnedCake"
-        };
-        for (int f = 0; f < fields.Length; f += 2) Engine.SetField(recipe, (string)fields[f], fields[f + 1]);
+        SetFields(recipe, "ingredients", ingredients, "cookTime", 5f, "burnTime", burnTime,
+            "resultPrefabName", result, "resultType", result, "failedPrefabName", "BurnedCake", "failedType", "BurnedCake");
         return recipe;
     }
 
@@ -338,8 +334,16 @@ public static class Scenes
     private static T Add<T>(GameObject go, params object[] fields) where T : Component
     {
         T component = go.AddComponent<T>();
-        for (int i = 0; i < fields.Length; i += 2) Engine.SetField(component, (string)fields[i], fields[i + 1]);
+        SetFields(component, fields);
         return component;
+    }
+
+    /// <summary>
+    /// Sets fields given as name, value pairs.
+    /// </summary>
+    private static void SetFields(object target, params object[] fields)
+    {
+        for (int i = 0; i < fields.Length; i += 2) Engine.SetField(target, (string)fields[i], fields[i + 1]);
     }
 
     private static AudioClip Clip(string name, float seconds)
