@@ -8,14 +8,7 @@ using GBNAPI;
 
 public static class GBNHZinit
 {
-    private static bool? loaded;
     private static readonly List<Action<bool>> listeners = new List<Action<bool>>();
-
-    private static bool Load()
-    {
-        if (loaded == null) loaded = SDKInfo.Load();
-        return loaded.Value;
-    }
 
     /// <summary>
     /// Called on the next frame with whether the load succeeded, also when it has already ended;
@@ -24,7 +17,7 @@ public static class GBNHZinit
     public static void AddOnLoadListener(Action<bool> listener)
     {
         listeners.Add(listener);
-        bool ok = Load();
+        bool ok = SDKInfo.Load();
         NextFrame.Call("GBNHZinit", () =>
         {
             if (listeners.Remove(listener)) listener(ok);
@@ -42,6 +35,6 @@ public static class GBNHZinit
     public static float GetDelay(string key)
     {
         float value;
-        return Load() && float.TryParse(SDKInfo.GetKey(key), NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : 0f;
+        return SDKInfo.Load() && float.TryParse(SDKInfo.GetKey(key), NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : 0f;
     }
 }
